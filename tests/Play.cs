@@ -13,7 +13,7 @@ static class Play
 {
     public static string File;
 
-    // Map 1 as shipped, then one map more for each name, with that piece at (0,0).
+    // Map 1 as shipped, then one map more for each name, with that piece at (0,0), turned once more each map.
     public static void Start( string scene, params string[] firstPieces )
     {
         string assets = Directory.CreateTempSubdirectory().FullName;
@@ -24,6 +24,7 @@ static class Play
             XElement pass = new XElement( doc.Root.Element( "Pass" ) );
             pass.SetAttributeValue( "MapID", i + 2 );
             pass.Element( "Model" ).Element( "Array" ).SetAttributeValue( "Pos1", firstPieces[ i ] );
+            pass.Element( "Rotate" ).Element( "Array" ).SetAttributeValue( "Pos1", i + 1 );
             doc.Root.Add( pass );
         }
         doc.Save( File );
