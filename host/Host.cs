@@ -50,7 +50,7 @@ public static class Host
                 case "type": GameObject.Find( word[ 1 ] ).GetComponent<InputField>().text = line.Split( ' ', 3 )[ 2 ]; break;
                 case "set": Set( GameObject.Find( word[ 1 ] ), word[ 2 ] ); break;
                 case "frames": frames = int.Parse( word[ 1 ] ); break;
-                case "show": frames = 0; Objects().Where( o => o.transform.parent == null ).ToList().ForEach( o => Show( o.transform, "" ) ); break;
+                case "show": frames = 0; GameObject.all.Where( o => o.transform.parent == null ).ToList().ForEach( o => Show( o.transform, "" ) ); break;
                 default: Console.WriteLine( "unknown command: " + word[ 0 ] ); break;
             }
         } );
@@ -59,8 +59,6 @@ public static class Host
     }
 
     static float Number( string s ) => float.Parse( s, CultureInfo.InvariantCulture );
-
-    static IEnumerable<GameObject> Objects() => GameObject.all;
 
     // What a UI button does: a public method of a script on the object, with a whole number or an object as its argument.
     static void Call( GameObject target, string method, string arg )
@@ -71,7 +69,7 @@ public static class Host
             if( m == null )
                 continue;
             ParameterInfo[] p = m.GetParameters();
-            object[] args = p.Length == 0 ? null : new object[] { p[ 0 ].ParameterType == typeof( int ) ? int.Parse( arg ) : Objects().First( o => o.name == arg ) };
+            object[] args = p.Length == 0 ? null : new object[] { p[ 0 ].ParameterType == typeof( int ) ? int.Parse( arg ) : GameObject.all.First( o => o.name == arg ) };
             m.Invoke( script, args );
             return;
         }

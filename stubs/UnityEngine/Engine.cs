@@ -87,8 +87,11 @@ namespace UnityEngine
         public static void Clear( bool all )
         {
             GameObject.all.Where( o => o.transform.parent == null && ( all || !o.kept ) ).ToList().ForEach( Remove );
-            doomed.RemoveAll( o => all );
-            Quit &= !all;
+            if( all )
+            {
+                doomed.Clear();
+                Quit = false;
+            }
         }
     }
 
