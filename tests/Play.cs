@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The engine's state is static: one test at a time.

@@ -65,6 +65,8 @@ namespace UnityEngine
             o.destroyed = true;
             if( o is Component c )
                 c.gameObject.components.Remove( c );
+            if( o is MonoBehaviour script )
+                scripts.Remove( script );
             if( o is GameObject g )
             {
                 g.transform.SetParent( null );
@@ -72,7 +74,6 @@ namespace UnityEngine
                 g.components.ToList().ForEach( Remove );
                 g.transform.children.ToList().ForEach( t => Remove( t.gameObject ) );
             }
-            scripts.RemoveAll( s => s.destroyed );
         }
 
         // Every object not kept by DontDestroyOnLoad goes, and the scene is built anew.
