@@ -27,7 +27,8 @@ public class BoardTests
     public void PlacePointsOnFreeMarkersOnly()
     {
         Play.Start( "Scenes/MapEditor" );
-        Play.Do( "call CreateMap PushStartPoint StartPoint", "mouse -1 0", "press" );
+        Play.Do( "call CreateMap PushNewGrid Straight", "call CreateMap PushStartPoint StartPoint", "mouse 1 -1", "press", "release", "mouse -1 0", "press" );
+        Assert.Equal( "Empty@1,-1:0", Play.PieceAt( 1, -1 ) );
         Assert.Single( Play.Map.m_startPoint );
         Assert.Single( Play.On( Play.Map.m_CreateNewPointParent ) );
         Play.Do( "mouse 2 1", "press", "call CreateMap PushEndPoint EndPoint", "mouse 3 3", "press", "press 1" );

@@ -48,9 +48,9 @@ public class MapListTests
     [Fact]
     public void SaveWritesTheBoardAndRestoreDropsWhatWasNotSaved()
     {
-        Play.Start( "Scenes/MapEditor", "Straight" );
+        Play.Start( "Scenes/MapEditor", "Straight", "Tee" );
         Play.Do( "call CreateMap PushNewGrid Cross", "mouse 0 0", "press", "call CreateMap SaveMapById" );
-        Assert.Equal( "1:Cross 2:Straight", Play.Passes() );
+        Assert.Equal( "1:Cross 2:Straight 3:Tee", Play.Passes() );
         Assert.Equal( "你悄悄保存了第 1关的地图", Play.DoingText );
         Play.Do( "call CreateMap PushNewGrid Corner", "mouse 0 0", "press" );
         Assert.Equal( "Corner@0,0:0", Play.PieceAt( 0, 0 ) );
@@ -59,6 +59,8 @@ public class MapListTests
         string before = File.ReadAllText( Play.File );
         Play.Do( "set MapList 0", "call CreateMap SaveMapById" );
         Assert.Equal( before, File.ReadAllText( Play.File ) );
+        Play.Do( "set MapList 3", "call CreateMap OpenMapById", "call CreateMap SaveMapById" );
+        Assert.Equal( "1:Cross 2:Straight 3:Tee", Play.Passes() );
     }
 
     [Fact]

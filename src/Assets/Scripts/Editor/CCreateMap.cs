@@ -188,6 +188,7 @@ public class CCreateMap : MonoBehaviour
     }//----------------------------------------------------------------
     public void PushStartPoint( GameObject _StartPoint )
     {
+        m_isCreating = false;
         m_isCreatingStartPoint = true;
         m_isCreatingEndPoint = false;
         m_isDeletePoint = false;
@@ -200,6 +201,7 @@ public class CCreateMap : MonoBehaviour
     }//----------------------------------------------------------------
     public void PushEndPoint( GameObject _EndPoint )
     {
+        m_isCreating = false;
         m_isCreatingStartPoint = false;
         m_isCreatingEndPoint = true;
         m_isDeletePoint = false;
@@ -510,6 +512,7 @@ public class CCreateMap : MonoBehaviour
     {
         m_startPoint.Clear();
         m_endPoint.Clear();
+        m_MapPipe = new EditGridAttribute[ 4, 4 ];
         for( int i = 0; i < m_PipePointParent.transform.childCount; ++i )
         {
             GameObject tmp = m_PipePointParent.transform.GetChild( i ).gameObject;
@@ -639,6 +642,8 @@ public class CCreateMap : MonoBehaviour
         {
             for( int j = 0; j < 4; ++j )
             {
+                if( m_MapPipe[ i, j ] == null )
+                    continue;
                 m_MapPipeName[ i, j ] = m_MapPipe[ i, j ].m_ObjectName;
                 m_MapPipeRotationZ[ i, j ] = m_MapPipe[ i, j ].m_RotateCount;
             }
