@@ -322,7 +322,7 @@ public class CCreateMap : MonoBehaviour
                 else
                     currectname += newname[i];
             }
-            Vector2 posvector = new Vector2( (float) tmpPosX, (float) tmpPosY );
+            Vector2 posvector = new Vector2( tmpPosX, tmpPosY );
 
             PointValue point = new PointValue( currectname, posvector , 0 );
             if( _type == 1 )
