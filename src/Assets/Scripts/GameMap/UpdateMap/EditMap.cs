@@ -248,7 +248,7 @@ public class EditMap : MonoBehaviour {
                         int ArrayId=0;
                         foreach (XmlElement Array in pass)
                         {
-                            for (int i = 0; i < 4; i++)
+                            for (int i = 0; i < m_MapSizeX; i++)
                             {
                                 Array.SetAttribute(Node_Pos+(i+1), CCreateMap.Instance.m_MapPipeName[ArrayId, i]);
                             }
@@ -260,7 +260,7 @@ public class EditMap : MonoBehaviour {
                         int ArrayId = 0;
                         foreach (XmlElement Rotate in pass)
                         {
-                            for (int i = 0; i < 4; i++)
+                            for (int i = 0; i < m_MapSizeX; i++)
                             {
                                 Rotate.SetAttribute(Node_Pos + (i + 1), CCreateMap.Instance.m_MapPipeRotationZ[ArrayId, i].ToString());
                             }
@@ -315,7 +315,7 @@ public class EditMap : MonoBehaviour {
                         int ArrayId = 0;
                         foreach (XmlElement Array in pass)
                         {
-                            for(int i=0;i<4;i++)
+                            for(int i=0;i<m_MapSizeX;i++)
                             {
                                 if(Array.HasAttribute(Node_Pos+(i+1)))
                                 {
@@ -331,7 +331,7 @@ public class EditMap : MonoBehaviour {
                         int ArrayId = 0;
                         foreach (XmlElement Rotate in pass)
                         {
-                            for (int i = 0; i < 4; i++)
+                            for (int i = 0; i < m_MapSizeX; i++)
                             {
                                 if (Rotate.HasAttribute(Node_Pos + (i + 1)))
                                 {
